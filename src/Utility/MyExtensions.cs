@@ -37,7 +37,7 @@ namespace FightDiabetes.Utility
         /// <param name="value"></param>
         /// <param name="defaultValue"></param>
         /// <returns></returns>
-        public static T GetValue<T>(this Object value, T defaultValue)
+        public static T GetValue<T>(this Object value, T defaultValue = default(T))
         {
             // DBNull maps to the caller's default, but other values go through ChangeType and
             // throw if they can't convert.
