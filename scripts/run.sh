@@ -68,7 +68,9 @@ CONF
   fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:"$FASTCGI_PORT" &
   pids+=($!)
   echo "FightDiabetes on http://127.0.0.1:$WEB_PORT/api/Home/GetHomePageInfo"
-  nginx -p "$RUN_DIR/nginx" -c "$RUN_DIR/nginx.conf"
+  nginx -p "$RUN_DIR/nginx" -c "$RUN_DIR/nginx.conf" &
+  pids+=($!)
+  wait
   ;;
 test)
   start_database FightDiabetesTests FightDiabetesEmpty
