@@ -134,21 +134,21 @@ async Task Call(byte[] body, string database, BinaryWriter w)
     {
         // The status result that ends every CALL has no columns.
         if (reader.FieldCount == 0) continue;
-        var types = Enumerable.Range(0, reader.FieldCount).Select(reader.GetFieldType).ToArray();
+        var plp = new bool[reader.FieldCount];
         w.Write((byte)0x81);
-        w.Write((ushort)types.Length);
-        for (int i = 0; i < types.Length; i++)
+        w.Write((ushort)plp.Length);
+        for (int i = 0; i < plp.Length; i++)
         {
             w.Write(0u);            // user type
             w.Write((ushort)0x01);  // nullable
-            TypeInfo(w, types[i]);
+            plp[i] = TypeInfo(w, reader.GetFieldType(i));
             BVarChar(w, reader.GetName(i));
         }
         ulong rows = 0;
         while (await reader.ReadAsync())
         {
             w.Write((byte)0xD1);
-            for (int i = 0; i < types.Length; i++) Value(w, types[i], reader.IsDBNull(i) ? null : reader.GetValue(i));
+            for (int i = 0; i < plp.Length; i++) Value(w, plp[i], reader.IsDBNull(i) ? null : reader.GetValue(i));
             rows++;
         }
         Done(w, 0xFF, 0x11, 0xC1, rows);
@@ -159,42 +159,46 @@ async Task Call(byte[] body, string database, BinaryWriter w)
 }
 
 // int and bigint as INTN, tinyint(1) as BITN, DATETIME as DATETIMN, double as FLTN; anything
-// else as NVARCHAR(MAX) with collation SQL_Latin1_General_CP1_CI_AS.
-static void TypeInfo(BinaryWriter w, Type type)
+// else as NVARCHAR(MAX) with collation SQL_Latin1_General_CP1_CI_AS. Returns whether the column
+// is NVARCHAR(MAX), whose values go in PLP form.
+static bool TypeInfo(BinaryWriter w, Type type)
 {
     if (type == typeof(int)) w.Write(new byte[] { 0x26, 4 });
     else if (type == typeof(long)) w.Write(new byte[] { 0x26, 8 });
     else if (type == typeof(bool)) w.Write(new byte[] { 0x68, 1 });
     else if (type == typeof(DateTime)) w.Write(new byte[] { 0x6F, 8 });
     else if (type == typeof(double)) w.Write(new byte[] { 0x6D, 8 });
-    else w.Write(new byte[] { 0xE7, 0xFF, 0xFF, 0x09, 0x04, 0xD0, 0x00, 0x34 });
+    else { w.Write(new byte[] { 0xE7, 0xFF, 0xFF, 0x09, 0x04, 0xD0, 0x00, 0x34 }); return true; }
+    return false;
 }
 
-static void Value(BinaryWriter w, Type type, object value)
+static void Value(BinaryWriter w, bool plp, object value)
 {
-    if (type == typeof(int) || type == typeof(long) || type == typeof(bool) || type == typeof(DateTime) || type == typeof(double))
+    if (value == null)
     {
-        if (value == null) { w.Write((byte)0); return; }
-        switch (value)
-        {
-            case int i: w.Write((byte)4); w.Write(i); break;
-            case long l: w.Write((byte)8); w.Write(l); break;
-            case bool b: w.Write((byte)1); w.Write(b); break;
-            case double d: w.Write((byte)8); w.Write(d); break;
-            case DateTime t:
-                w.Write((byte)8);
-                w.Write((t.Date - new DateTime(1900, 1, 1)).Days);
-                w.Write((uint)Math.Round(t.TimeOfDay.TotalMilliseconds * 0.3));
-                break;
-        }
+        if (plp) w.Write(ulong.MaxValue);
+        else w.Write((byte)0);
         return;
     }
-    if (value == null) { w.Write(ulong.MaxValue); return; }
-    // PLP: the total length, one chunk, then a zero-length chunk that ends it.
-    var bytes = Encoding.Unicode.GetBytes(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
-    w.Write((ulong)bytes.Length);
-    if (bytes.Length > 0) { w.Write(bytes.Length); w.Write(bytes); }
-    w.Write(0);
+    switch (plp ? null : value)
+    {
+        case int i: w.Write((byte)4); w.Write(i); break;
+        case long l: w.Write((byte)8); w.Write(l); break;
+        case bool b: w.Write((byte)1); w.Write(b); break;
+        case double d: w.Write((byte)8); w.Write(d); break;
+        case DateTime t:
+            w.Write((byte)8);
+            w.Write((t.Date - new DateTime(1900, 1, 1)).Days);
+            w.Write((uint)Math.Round(t.TimeOfDay.TotalMilliseconds * 0.3));
+            break;
+        default:
+            // PLP: the total length, one chunk, then a zero-length chunk that ends it.
+            var bytes = Encoding.Unicode.GetBytes(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
+            w.Write((ulong)bytes.Length);
+            if (bytes.Length > 0) { w.Write(bytes.Length); w.Write(bytes); }
+            w.Write(0);
+            break;
+    }
 }
 
 static void Error(BinaryWriter w, int number, string message)
