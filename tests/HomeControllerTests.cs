@@ -101,7 +101,9 @@ namespace FightDiabetes.Tests
         {
             var answer = JToken.Parse(Other.Get("NoSuchDatabase", "GetChambersInfo"));
             Assert.Equal(JTokenType.String, answer.Type);
-            Assert.StartsWith("Exception: System.Data.SqlClient.SqlException", (string)answer);
+            Assert.StartsWith("Exception: ", (string)answer);
+            // The message alone, without the stack trace.
+            Assert.DoesNotContain(" at System.", (string)answer);
         }
 
         /// <summary>

@@ -83,7 +83,7 @@ namespace FightDiabetes.Controllers
             {
                 // The message string becomes a JSON string value, and the status stays 200, so
                 // callers must check the body's shape to spot an error.
-                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new JsonContent(string.Format("Exception: {0}", ex.ToString())) };
+                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new JsonContent(string.Format("Exception: {0}", ex.Message)) };
             }
         }
 
@@ -103,7 +103,7 @@ namespace FightDiabetes.Controllers
             }
             catch (Exception ex)
             {
-                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new JsonContent(string.Format("Exception: {0}", ex.ToString())) };
+                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new JsonContent(string.Format("Exception: {0}", ex.Message)) };
             }
 
             
@@ -125,7 +125,7 @@ namespace FightDiabetes.Controllers
             }
             catch (Exception ex)
             {
-                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new JsonContent(string.Format("Exception: {0}", ex.ToString())) };
+                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new JsonContent(string.Format("Exception: {0}", ex.Message)) };
             }
         }
 
@@ -145,7 +145,7 @@ namespace FightDiabetes.Controllers
             }
             catch (Exception ex)
             {
-                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new JsonContent(string.Format("Exception: {0}", ex.ToString())) };
+                return new HttpResponseMessage(HttpStatusCode.OK) { Content = new JsonContent(string.Format("Exception: {0}", ex.Message)) };
             }
         }
 

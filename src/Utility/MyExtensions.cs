@@ -39,9 +39,9 @@ namespace FightDiabetes.Utility
         /// <returns></returns>
         public static T GetValue<T>(this Object value, T defaultValue = default(T))
         {
-            // DBNull maps to the caller's default, but other values go through ChangeType and
-            // throw if they can't convert.
-            if (value == DBNull.Value) return defaultValue;
+            // DBNull and null map to the caller's default, but other values go through ChangeType
+            // and throw if they can't convert.
+            if (value == DBNull.Value || value == null) return defaultValue;
 
             if (value.GetType().Equals(typeof(string)))
             {
