@@ -103,6 +103,7 @@ namespace FightDiabetes.Tests
             Assert.Equal(JTokenType.String, answer.Type);
             Assert.StartsWith("Exception: ", (string)answer);
             // The message alone, without the stack trace.
+            Assert.Contains("NoSuchDatabase", (string)answer);
             Assert.DoesNotContain(" at System.", (string)answer);
         }
 
