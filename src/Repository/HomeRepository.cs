@@ -26,11 +26,11 @@ namespace FightDiabetes.Repository
             var homeData = new HomePageInfo();
             // Throws if the "FightDiabetes" connection string is not configured; the same lookup
             // is repeated in every method.
-            using (var conn = new SqlConnection(ConfigurationManager.ConnectionStrings["FightDiabetes"].ConnectionString))
+            using (var conn = new SqlConnection(ConfigurationManager.ConnectionStrings[Constants.dbFightDiabetes].ConnectionString))
             {                
                 using (var ds = new DataSet())
                 {
-                    using (var cmd = new SqlCommand("[dbo].[get_home_page_info]", conn))
+                    using (var cmd = new SqlCommand(Constants.SpGetHomePageInfo, conn))
                     {
                         cmd.CommandType = CommandType.StoredProcedure;
                         using (var da = new SqlDataAdapter(cmd))
@@ -181,11 +181,11 @@ namespace FightDiabetes.Repository
         public HomePageInfo GetChambersInfo()
         {
             var homeData = new HomePageInfo();
-            using (var conn = new SqlConnection(ConfigurationManager.ConnectionStrings["FightDiabetes"].ConnectionString))
+            using (var conn = new SqlConnection(ConfigurationManager.ConnectionStrings[Constants.dbFightDiabetes].ConnectionString))
             {
                 using (var ds = new DataSet())
                 {
-                    using (var cmd = new SqlCommand("[dbo].[get_chambers_info]", conn))
+                    using (var cmd = new SqlCommand(Constants.SpGetChambersInfo, conn))
                     {
                         cmd.CommandType = CommandType.StoredProcedure;
                         using (var da = new SqlDataAdapter(cmd))
@@ -244,11 +244,11 @@ namespace FightDiabetes.Repository
         public HomePageInfo GetServicesInfo(bool includeChamberDetails = false)
         {
             var homeData = new HomePageInfo();
-            using (var conn = new SqlConnection(ConfigurationManager.ConnectionStrings["FightDiabetes"].ConnectionString))
+            using (var conn = new SqlConnection(ConfigurationManager.ConnectionStrings[Constants.dbFightDiabetes].ConnectionString))
             {
                 using (var ds = new DataSet())
                 {
-                    using (var cmd = new SqlCommand("[dbo].[get_services_info]", conn))
+                    using (var cmd = new SqlCommand(Constants.SpGetServicesInfo, conn))
                     {
                         cmd.CommandType = CommandType.StoredProcedure;
                         using (var da = new SqlDataAdapter(cmd))
@@ -296,11 +296,11 @@ namespace FightDiabetes.Repository
         public HomePageInfo GetBlogsInfo(bool includeChamberDetails = false)
         {
             var homeData = new HomePageInfo();
-            using (var conn = new SqlConnection(ConfigurationManager.ConnectionStrings["FightDiabetes"].ConnectionString))
+            using (var conn = new SqlConnection(ConfigurationManager.ConnectionStrings[Constants.dbFightDiabetes].ConnectionString))
             {
                 using (var ds = new DataSet())
                 {
-                    using (var cmd = new SqlCommand("[dbo].[get_blogs_info]", conn))
+                    using (var cmd = new SqlCommand(Constants.SpGetBlogsInfo, conn))
                     {
                         cmd.CommandType = CommandType.StoredProcedure;
                         using (var da = new SqlDataAdapter(cmd))
@@ -346,11 +346,11 @@ namespace FightDiabetes.Repository
         public HomePageInfo GetPatientsInfo()
         {
             var homeData = new HomePageInfo();
-            using (var conn = new SqlConnection(ConfigurationManager.ConnectionStrings["FightDiabetes"].ConnectionString))
+            using (var conn = new SqlConnection(ConfigurationManager.ConnectionStrings[Constants.dbFightDiabetes].ConnectionString))
             {
                 using (var ds = new DataSet())
                 {
-                    using (var cmd = new SqlCommand("[dbo].[get_home_page_info]", conn))
+                    using (var cmd = new SqlCommand(Constants.SpGetHomePageInfo, conn))
                     {
                         cmd.CommandType = CommandType.StoredProcedure;
                         using (var da = new SqlDataAdapter(cmd))
