@@ -70,8 +70,6 @@ namespace FightDiabetes.Controllers
         [HttpGet, CacheControl(MaxAge = 24), ActionName(@"GetBlogsInfo")]
         public HttpResponseMessage GetBlogsInfo()
         {
-            var correlationId = Guid.NewGuid().ToString();
-
             try
             {
                 HomePageInfo res = new HomeProvider().GetBlogsInfo();
@@ -94,8 +92,6 @@ namespace FightDiabetes.Controllers
         [HttpGet, CacheControl(MaxAge = 24), ActionName(@"GetChambersInfo")]
         public HttpResponseMessage GetChambersInfo()
         {
-            var correlationId = Guid.NewGuid().ToString();
-
             try
             {
                 HomePageInfo res = new HomeProvider().GetChambersInfo();
@@ -116,8 +112,6 @@ namespace FightDiabetes.Controllers
         [HttpGet, CacheControl(MaxAge = 24), ActionName(@"GetServicesInfo")]
         public HttpResponseMessage GetServicesInfo()
         {
-            var correlationId = Guid.NewGuid().ToString();
-
             try
             {
                 HomePageInfo res = new HomeProvider().GetServicesInfo();
@@ -136,8 +130,6 @@ namespace FightDiabetes.Controllers
         [HttpGet, CacheControl(MaxAge = 24), ActionName(@"GetHomePageInfo")]
         public HttpResponseMessage GetHomePageInfo()
         {
-            var correlationId = Guid.NewGuid().ToString();
-
             try
             {
                 HomePageInfo res = new HomeProvider().GetHomePageInfo();

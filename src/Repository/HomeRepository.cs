@@ -78,9 +78,6 @@ namespace FightDiabetes.Repository
                                             var hospitalData = ds.Tables[i];
                                             if (hospitalData != null && hospitalData.Rows.Count > 0)
                                             {
-                                                // The empty list is replaced at once by the query
-                                                // result.
-                                                homeData.hospitalInfo = new List<HospitalInfo>();
                                                 homeData.hospitalInfo = (from DataRow row in hospitalData.Rows
                                                                          select new HospitalInfo
                                                                          {
@@ -98,7 +95,6 @@ namespace FightDiabetes.Repository
                                             var galleryData = ds.Tables[i];
                                             if (galleryData != null && galleryData.Rows.Count > 0)
                                             {
-                                                homeData.galleryGroupedDetails = new List<GalleryImagesCategory>();
                                                 var galleryImages = (from DataRow row in galleryData.Rows
                                                                      select new GalleryImages
                                                                      {

@@ -47,7 +47,7 @@ namespace FightDiabetes.Utility
             {
                 // A string is trimmed and stripped of newlines first, so " 42\r\n" converts to 42
                 // for an int.
-                return (T)Convert.ChangeType(((string)Convert.ChangeType(value, typeof(string))).Trim().Replace(Environment.NewLine, string.Empty), typeof(T));
+                return (T)Convert.ChangeType(((string)value).Trim().Replace(Environment.NewLine, string.Empty), typeof(T));
             }
             else
             {
