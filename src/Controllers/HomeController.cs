@@ -22,7 +22,7 @@ namespace FightDiabetes.Controllers
         /// <summary>
         /// CacheControlAttribute
         /// </summary>
-        public class CacheControlAttribute : System.Web.Http.Filters.ActionFilterAttribute
+        public class CacheControlAttribute : ActionFilterAttribute
         {
             /// <summary>
             /// MaxAge
@@ -86,7 +86,7 @@ namespace FightDiabetes.Controllers
         }
 
         /// <summary>
-        /// GetHomeChambersInfo
+        /// GetChambersInfo
         /// </summary>
         /// <returns></returns>
         [HttpGet, CacheControl(MaxAge = 24), ActionName(@"GetChambersInfo")]
@@ -106,7 +106,7 @@ namespace FightDiabetes.Controllers
         }
 
         /// <summary>
-        /// GetHomeServicesInfo
+        /// GetServicesInfo
         /// </summary>
         /// <returns></returns>
         [HttpGet, CacheControl(MaxAge = 24), ActionName(@"GetServicesInfo")]
